@@ -11,6 +11,7 @@ using System.Windows.Media.Imaging;
 using Microsoft.Phone.Controls;
 using System.Windows.Navigation;
 using Microsoft.Phone.Tasks;
+using Microsoft.Phone.Shell;
 
 namespace Sticky
 {
