@@ -197,7 +197,8 @@ namespace Phone
             var bar = Page.ApplicationBar;
             if (bar != null && bar.IsVisible)
             {
-                text.AppendLine("app bar: " + string.Join("  ", bar.Buttons.Cast<ApplicationBarMenuItem>().Select((b, i) => Item(i, b))));
+                if (bar.Buttons.Count > 0)
+                    text.AppendLine("app bar: " + string.Join("  ", bar.Buttons.Cast<ApplicationBarMenuItem>().Select((b, i) => Item(i, b))));
                 if (bar.MenuItems.Count > 0)
                     text.AppendLine("menu: " + string.Join("  ", bar.MenuItems.Cast<ApplicationBarMenuItem>().Select((b, i) => Item(i, b))));
             }
@@ -210,7 +211,7 @@ namespace Phone
         {
             if (element.Visibility == Visibility.Collapsed) return;
             var value = Value(element);
-            var shown = element.Name != null || value != null;
+            var shown = value != null || (element.Name != null && !(element is TextBlock));
             if (shown)
             {
                 text.Append(new string(' ', depth * 2)).Append(element.Name ?? "-").Append(' ').Append(element.GetType().Name);
@@ -241,6 +242,12 @@ namespace Phone
                     return "selected " + s.SelectedIndex;
                 case Image i:
                     return i.Source == null ? null : "image " + i.Source + (i.Opacity < 1 ? " opacity " + i.Opacity : "");
+                case MenuItem m:
+                    return "\"" + m.Header + "\"";
+                case PanoramaItem p:
+                    return "\"" + p.Header + "\"";
+                case PivotItem p:
+                    return "\"" + p.Header + "\"";
                 case ContentControl c when c.Content is string content:
                     return "\"" + content + "\"";
                 case Control c when c.Background != null:

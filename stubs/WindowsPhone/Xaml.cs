@@ -156,9 +156,7 @@ namespace System.Windows.Markup
                     return (DependencyObject)made;
                 });
             }
-            if (!el.HasElements && (type.IsValueType || type == typeof(string) || type.IsEnum) && !el.HasAttributes)
-                return Convert(el.Value.Trim(), type);
-            if (!el.HasElements && type.IsValueType && type != typeof(Color)) return Convert(el.Value.Trim(), type);
+            if (!el.HasElements && (type.IsValueType || type == typeof(string))) return Convert(el.Value.Trim(), type);
             var obj = Activator.CreateInstance(type);
             if (obj is Storyboard storyboard) storyboard.NameScopeOwner = root as FrameworkElement;
             var pushed = obj is FrameworkElement element;
