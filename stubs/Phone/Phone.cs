@@ -80,7 +80,13 @@ namespace Phone
         public void Close() => frame.Close();
 
         /// <summary>Carries out one command line.</summary>
-        public void Do(string line)
+        public Phone Do(string line)
+        {
+            Act(line);
+            return this;
+        }
+
+        void Act(string line)
         {
             var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0) return;

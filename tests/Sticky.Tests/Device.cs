@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Globalization;
 using System.IO.IsolatedStorage;
 using System.Reflection;
@@ -14,14 +16,15 @@ namespace Sticky.Tests
     {
         public static readonly List<string> Said = new List<string>();
         public static readonly Queue<string> Answers = new Queue<string>();
+        static readonly string Data = Path.Combine(AppContext.BaseDirectory, "phone-data");
+
+        /// <summary>The tests' phone keeps its isolated storage apart from the user's.</summary>
+        static Device() => Environment.SetEnvironmentVariable("XDG_DATA_HOME", Data);
 
         /// <summary>A new phone with an empty store and the app unpaid; then the app starts.</summary>
         public static Phone.Phone Fresh(string uri = "/MainPage.xaml", string culture = "en-US")
         {
-            using (var store = IsolatedStorageFile.GetUserStoreForApplication())
-            {
-                store.Remove();
-            }
+            if (Directory.Exists(Data)) Directory.Delete(Data, true);
             Emulator.Reset();
             Microsoft.Phone.Marketplace.LicenseInformation.Trial = true;
             return Restart(uri, culture);
