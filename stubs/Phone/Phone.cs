@@ -227,7 +227,8 @@ namespace Phone
             switch (element)
             {
                 case TextBlock t:
-                    return string.IsNullOrEmpty(t.Text) ? null : "\"" + t.Text + "\"" + (t.TextDecorations != null ? " underlined" : "") + (t.Opacity < 1 ? " dimmed" : "");
+                    return string.IsNullOrEmpty(t.Text) ? null : "\"" + t.Text + "\"" + (t.TextDecorations != null ? " underlined" : "") + (t.Opacity < 1 ? " dimmed" : "")
+                        + (t.FontWeight.Weight >= 700 ? " bold" : "") + (t.Foreground is SolidColorBrush f && !Equals(f.Color, Application.Current.Resources["PhoneForegroundColor"]) ? " " + f : "");
                 case TextBox t:
                     return "'" + t.Text + "'";
                 case ToggleButton t:
@@ -239,9 +240,10 @@ namespace Phone
                 case TimePicker d:
                     return d.Value?.ToString("HH:mm");
                 case Selector s:
-                    return "selected " + s.SelectedIndex;
+                    return "selected " + s.SelectedIndex + (s.Background != null ? " background " + s.Background : "");
                 case Image i:
-                    return i.Source == null ? null : "image " + i.Source + (i.Opacity < 1 ? " opacity " + i.Opacity : "");
+                    return i.Source == null ? null : "image " + i.Source + (i.Opacity < 1 ? " opacity " + i.Opacity : "")
+                        + (i.RenderTransform is CompositeTransform ct ? string.Format(CultureInfo.InvariantCulture, " scale {0:0.###} at {1:0.#},{2:0.#}", ct.ScaleX, ct.TranslateX, ct.TranslateY) : "");
                 case MenuItem m:
                     return "\"" + m.Header + "\"";
                 case PanoramaItem p:
