@@ -228,6 +228,8 @@ namespace Phone
             foreach (var child in element.ChildrenAndMenu) Dump(child, shown ? depth + 1 : depth, text);
         }
 
+        static bool Painted(Brush brush) => brush != null && !(brush is SolidColorBrush { Color.A: 0 });
+
         static string Value(FrameworkElement element)
         {
             switch (element)
@@ -258,11 +260,11 @@ namespace Phone
                     return "\"" + p.Header + "\"";
                 case ContentControl c when c.Content is string content:
                     return "\"" + content + "\"";
-                case Control c when c.Background != null:
+                case Control c when Painted(c.Background):
                     return "background " + c.Background;
-                case Border b when b.Background != null:
+                case Border b when Painted(b.Background):
                     return "background " + b.Background;
-                case Panel p when p.Background != null:
+                case Panel p when Painted(p.Background):
                     return "background " + p.Background;
                 case System.Windows.Shapes.Shape s when s.Fill != null:
                     return "fill " + s.Fill;

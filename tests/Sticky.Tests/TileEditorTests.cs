@@ -150,12 +150,12 @@ namespace Sticky.Tests
         [Fact]
         public void JapanesePhoneShowsTheJapaneseCalendar()
         {
-            var phone = Device.Fresh(culture: "ja-JP").Do("tap spAdd", "tap btnCalendarFront", "set dpTarget 2024-02-10");
+            var phone = Device.Fresh(culture: "ja-JP").Do("tap spAdd", "tap btnCalendarFront", "set dpTarget 2018-02-10");
             Assert.Throws<ArgumentException>(() => phone.Find("lpWeekNumber", 0));
             phone.Do("appbar 0");
             Assert.Throws<ArgumentException>(() => phone.Find("gdCalendarFront", 0));
             var tile = Get<CalendarControlJP>(phone, "gdCalendarJPFront");
-            Assert.Equal("令和6年", ((TextBlock)tile.FindName("tbEra")).Text);
+            Assert.Equal("平成30年", ((TextBlock)tile.FindName("tbEra")).Text);
             Assert.NotNull(Day(tile, 14).TextDecorations);
         }
 
