@@ -135,7 +135,9 @@ namespace Phone
                     return;
                 case "photo":
                     if (Emulator.OpenPhotoChooser == null) throw new InvalidOperationException("the photo chooser is not open");
-                    frame.Run(() => Emulator.ChoosePhoto(Path.GetFullPath(Arg(1) + (words.Length > 2 ? " " + words[2] : ""))));
+                    var picture = Path.GetFullPath(Arg(1) + (words.Length > 2 ? " " + words[2] : ""));
+                    if (!File.Exists(picture)) throw new ArgumentException("no picture " + picture);
+                    frame.Run(() => Emulator.ChoosePhoto(picture));
                     return;
                 case "ok":
                 case "cancel":

@@ -40,14 +40,10 @@ namespace System.Windows.Controls
         public Brush Foreground { get; set; }
         public Brush BorderBrush { get; set; }
         public Thickness BorderThickness { get; set; }
-        public Thickness Padding { get; set; }
         public double FontSize { get; set; } = 20;
         public FontFamily FontFamily { get; set; }
         public FontWeight FontWeight { get; set; } = FontWeights.Normal;
-        public HorizontalAlignment HorizontalContentAlignment { get; set; }
-        public VerticalAlignment VerticalContentAlignment { get; set; }
         public bool IsEnabled { get; set; } = true;
-        public bool IsTabStop { get; set; } = true;
 
         public bool Focus() { OnGotFocus(); return true; }
     }
@@ -135,8 +131,6 @@ namespace System.Windows.Controls
         public Brush Background { get; set; }
         public Brush BorderBrush { get; set; }
         public Thickness BorderThickness { get; set; }
-        public Thickness Padding { get; set; }
-        public CornerRadius CornerRadius { get; set; }
 
         public UIElement Child
         {
@@ -150,13 +144,6 @@ namespace System.Windows.Controls
         }
     }
 
-    public class ScrollViewer : ContentControl
-    {
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
-    }
-
-    public enum ScrollBarVisibility { Disabled, Auto, Hidden, Visible }
 
     [ContentProperty("Text")]
     public class TextBlock : FrameworkElement
@@ -178,7 +165,6 @@ namespace System.Windows.Controls
         public TextWrapping TextWrapping { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public bool AcceptsReturn { get; set; }
-        public int MaxLength { get; set; }
     }
 
     public class Image : FrameworkElement
@@ -191,12 +177,13 @@ namespace System.Windows.Controls
 
     public class Button : ButtonBase { }
 
+    public class Slider : RangeBase { }
+
+    public class ScrollViewer : ContentControl { }
+
     public class CheckBox : ToggleButton { }
 
-    public class Slider : RangeBase
-    {
-        public Orientation Orientation { get; set; } = Orientation.Horizontal;
-    }
+
 
     [ContentProperty("Items")]
     public class ItemsControl : Control
@@ -403,21 +390,5 @@ namespace System.Windows.Shapes
         public Stretch Stretch { get; set; }
     }
 
-    public class Rectangle : Shape
-    {
-        public double RadiusX { get; set; }
-        public double RadiusY { get; set; }
-    }
-}
-
-namespace System.Windows
-{
-    public struct CornerRadius
-    {
-        public CornerRadius(double uniformRadius) { TopLeft = TopRight = BottomRight = BottomLeft = uniformRadius; }
-        public double TopLeft { get; set; }
-        public double TopRight { get; set; }
-        public double BottomRight { get; set; }
-        public double BottomLeft { get; set; }
-    }
+    public class Rectangle : Shape { }
 }

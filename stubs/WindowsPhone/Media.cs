@@ -29,8 +29,6 @@ namespace System.Windows.Media
         public static Color Transparent => Color.FromArgb(0, 255, 255, 255);
         public static Color White => Color.FromArgb(255, 255, 255, 255);
         public static Color Black => Color.FromArgb(255, 0, 0, 0);
-        public static Color Red => Color.FromArgb(255, 255, 0, 0);
-        public static Color Gray => Color.FromArgb(255, 128, 128, 128);
     }
 
     public enum Stretch { None, Fill, Uniform, UniformToFill }
@@ -81,7 +79,6 @@ namespace System.Windows.Media
         public double CenterY { get; set; }
         public double TranslateX { get; set; }
         public double TranslateY { get; set; }
-        public double Rotation { get; set; }
     }
 }
 
@@ -96,14 +93,12 @@ namespace System.Windows.Media.Animation
     public class Timeline : DependencyObject
     {
         public Duration Duration { get; set; }
-        public TimeSpan? BeginTime { get; set; }
         public event EventHandler Completed;
         internal void OnCompleted() => Completed?.Invoke(this, EventArgs.Empty);
     }
 
     public class DoubleAnimation : Timeline
     {
-        public double? From { get; set; }
         public double? To { get; set; }
     }
 
@@ -134,8 +129,6 @@ namespace System.Windows.Media.Animation
             }
             OnCompleted();
         }
-
-        public void Stop() { }
     }
 }
 

@@ -40,7 +40,6 @@ namespace System.Windows.Navigation
         readonly Microsoft.Phone.Controls.PhoneApplicationFrame frame;
         internal NavigationService(Microsoft.Phone.Controls.PhoneApplicationFrame frame) { this.frame = frame; }
         public bool CanGoBack => frame.CanGoBack;
-        public Uri CurrentSource => frame.CurrentSource;
         public bool Navigate(Uri source) => frame.Navigate(source);
         public void GoBack() => frame.GoBack();
     }
@@ -75,7 +74,6 @@ namespace Microsoft.Phone.Controls
 
         public bool CanGoBack => backStack.Count > 0;
         public Uri CurrentSource { get; private set; }
-        public IEnumerable<Uri> BackStack => backStack.Select(entry => entry.uri);
         public event EventHandler Closed;
 
         public bool Navigate(Uri source)

@@ -132,20 +132,10 @@ namespace System.IO.IsolatedStorage
             set => values[key] = value;
         }
 
-        public int Count => values.Count;
-        public ICollection Keys => values.Keys;
         public ICollection Values => values.Values;
         public void Add(string key, object value) => values.Add(key, value);
         public bool Contains(string key) => values.ContainsKey(key);
         public bool Remove(string key) => values.Remove(key);
-        public void Clear() => values.Clear();
-
-        public bool TryGetValue<T>(string key, out T value)
-        {
-            var found = values.TryGetValue(key, out var v) && v is T;
-            value = found ? (T)v : default;
-            return found;
-        }
 
         /// <summary>Writes the values' type names on the first line, then the dictionary as XML.</summary>
         public void Save()
@@ -200,7 +190,6 @@ namespace Microsoft.Phone.Shell
     {
         public bool IsVisible { get; set; } = true;
         public bool IsMenuEnabled { get; set; } = true;
-        public double Opacity { get; set; } = 1;
         public IList Buttons { get; } = new List<object>();
         public IList MenuItems { get; } = new List<object>();
     }
@@ -239,9 +228,6 @@ namespace Microsoft.Phone.Shell
     {
         public Uri BackgroundImage { get; set; }
         public Uri BackBackgroundImage { get; set; }
-        public string BackTitle { get; set; }
-        public string BackContent { get; set; }
-        public int? Count { get; set; }
     }
 
     /// <summary>The tiles on the phone's Start screen; the first is the app's own.</summary>
@@ -296,7 +282,6 @@ namespace Microsoft.Phone.Scheduler
         protected ScheduledAction(string name) { Name = name; }
         public string Name { get; }
         public DateTime BeginTime { get; set; }
-        public DateTime ExpirationTime { get; set; } = DateTime.MaxValue;
     }
 
     public abstract class ScheduledNotification : ScheduledAction
@@ -343,21 +328,17 @@ namespace Microsoft.Phone.Tasks
     public class TaskEventArgs : EventArgs
     {
         public TaskResult TaskResult { get; internal set; }
-        public Exception Error { get; internal set; }
     }
 
     public class PhotoResult : TaskEventArgs
     {
         public Stream ChosenPhoto { get; internal set; }
-        public string OriginalFileName { get; internal set; }
     }
 
     /// <summary>Opens the phone's picture chooser; the user's choice (or cancel) comes through Emulator.ChoosePhoto.</summary>
     public class PhotoChooserTask
     {
         public bool ShowCamera { get; set; }
-        public int PixelWidth { get; set; }
-        public int PixelHeight { get; set; }
         public event EventHandler<PhotoResult> Completed;
 
         public void Show()
@@ -370,15 +351,13 @@ namespace Microsoft.Phone.Tasks
         {
             var result = path == null
                 ? new PhotoResult { TaskResult = TaskResult.Cancel }
-                : new PhotoResult { TaskResult = TaskResult.OK, ChosenPhoto = new MemoryStream(File.ReadAllBytes(path)), OriginalFileName = path };
+                : new PhotoResult { TaskResult = TaskResult.OK, ChosenPhoto = new MemoryStream(File.ReadAllBytes(path)) };
             Completed?.Invoke(this, result);
         }
     }
 
     public class MarketplaceDetailTask
     {
-        public string ContentIdentifier { get; set; }
-
         public void Show() => Emulator.Say("[store] the app's page in the store opens");
     }
 }

@@ -22,7 +22,6 @@ namespace Microsoft.Phone.Controls
     public class PanoramaItem : ContentControl
     {
         public object Header { get; set; }
-        public Orientation Orientation { get; set; }
     }
 
     public class Pivot : Selector
@@ -57,7 +56,6 @@ namespace Microsoft.Phone.Controls
         DateTime? value = DateTime.Now;
         public event EventHandler<DateTimeValueChangedEventArgs> ValueChanged;
         public object Header { get; set; }
-        public string ValueStringFormat { get; set; }
 
         public DateTime? Value
         {
@@ -77,10 +75,9 @@ namespace Microsoft.Phone.Controls
 
     public class TimePicker : DateTimePickerBase { }
 
-    public class ContextMenu : ItemsControl
-    {
-        public bool IsZoomEnabled { get; set; }
-    }
+
+
+    public class ContextMenu : ItemsControl { }
 
     public class MenuItem : ContentControl
     {
@@ -105,10 +102,5 @@ namespace Microsoft.Phone.Controls
 
         public static ContextMenu GetContextMenu(DependencyObject element)
             => element.Attached.TryGetValue("ContextMenu", out var menu) ? (ContextMenu)menu : null;
-    }
-
-    public static class TiltEffect
-    {
-        public static void SetIsTiltEnabled(DependencyObject element, bool value) { }
     }
 }

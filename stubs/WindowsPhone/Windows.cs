@@ -57,7 +57,7 @@ namespace System.Windows
     public struct FontWeight
     {
         internal int Weight;
-        public override string ToString() => Weight >= 700 ? "Bold" : Weight >= 600 ? "SemiBold" : "Normal";
+        public override string ToString() => Weight >= 700 ? "Bold" : "Normal";
         public static bool operator ==(FontWeight a, FontWeight b) => a.Weight == b.Weight;
         public static bool operator !=(FontWeight a, FontWeight b) => a.Weight != b.Weight;
         public override bool Equals(object o) => o is FontWeight w && w.Weight == Weight;
@@ -67,7 +67,6 @@ namespace System.Windows
     public static class FontWeights
     {
         public static FontWeight Normal => new FontWeight { Weight = 400 };
-        public static FontWeight SemiBold => new FontWeight { Weight = 600 };
         public static FontWeight Bold => new FontWeight { Weight = 700 };
     }
 
@@ -231,11 +230,8 @@ namespace System.Windows
         internal bool IsLoaded;
 
         public string Name { get; set; }
-        public object Tag { get; set; }
         public double Width { get; set; } = double.NaN;
         public double Height { get; set; } = double.NaN;
-        public double MinWidth { get; set; }
-        public double MinHeight { get; set; }
         public Thickness Margin { get; set; }
         public HorizontalAlignment HorizontalAlignment { get; set; } = HorizontalAlignment.Stretch;
         public VerticalAlignment VerticalAlignment { get; set; } = VerticalAlignment.Stretch;

@@ -310,7 +310,6 @@ namespace System.Windows.Markup
             double N(int i) => numbers[i] == "Auto" ? double.NaN : double.Parse(numbers[i].TrimEnd('*'), CultureInfo.InvariantCulture);
             if (type == typeof(Thickness))
                 return numbers.Length == 1 ? new Thickness(N(0)) : numbers.Length == 2 ? new Thickness(N(0), N(1), N(0), N(1)) : new Thickness(N(0), N(1), N(2), N(3));
-            if (type == typeof(CornerRadius)) return new CornerRadius(N(0));
             if (type == typeof(Point)) return new Point(N(0), N(1));
             if (type == typeof(GridLength))
             {
