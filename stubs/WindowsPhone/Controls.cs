@@ -363,8 +363,6 @@ namespace System.Windows.Controls.Primitives
             if (index == selectedIndex && Equals(old, item)) return;
             selectedIndex = index;
             selectedItem = item;
-            Changed("SelectedIndex");
-            Changed("SelectedItem");
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(
                 old == null ? new List<object>() : new List<object> { old },
                 item == null ? new List<object>() : new List<object> { item }) { OriginalSource = this });

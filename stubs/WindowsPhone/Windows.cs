@@ -185,10 +185,8 @@ namespace System.Windows
 
     public class UIElement : DependencyObject
     {
-        Visibility visibility;
-        public Visibility Visibility { get => visibility; set { visibility = value; Changed("Visibility"); } }
-        double opacity = 1;
-        public double Opacity { get => opacity; set { opacity = value; Changed("Opacity"); } }
+        public Visibility Visibility { get; set; }
+        public double Opacity { get; set; } = 1;
         public bool IsHitTestVisible { get; set; } = true;
         public Transform RenderTransform { get; set; }
 
@@ -340,12 +338,17 @@ namespace System.Windows
         {
             get
             {
-                if (items.TryGetValue(key, out var v)) return v;
-                var app = Application.Current?.Resources;
-                if (app != null && app != this && app.items.TryGetValue(key, out v)) return v;
-                return Theme.Resources.items.TryGetValue(key, out v) ? v : null;
+                return items.TryGetValue(key, out var v) ? v : Shared(key);
             }
             set => items[key] = value;
+        }
+
+        /// <summary>A resource of the application, else of the theme.</summary>
+        internal static object Shared(object key)
+        {
+            var app = Application.Current?.Resources;
+            if (app != null && app.items.TryGetValue(key, out var v)) return v;
+            return Theme.Resources.items.TryGetValue(key, out v) ? v : null;
         }
 
         public void Add(object key, object value) => items.Add(key, value);

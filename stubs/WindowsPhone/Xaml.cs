@@ -264,7 +264,7 @@ namespace System.Windows.Markup
         {
             foreach (var scope in scopes)
                 if (scope.TryGetLocal(key, out var value)) return value;
-            return new ResourceDictionary()[key] ?? throw new KeyNotFoundException("no resource " + key);
+            return ResourceDictionary.Shared(key) ?? throw new KeyNotFoundException("no resource " + key);
         }
 
         static Type ResolveType(XNamespace ns, string name)
