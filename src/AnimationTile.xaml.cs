@@ -25,6 +25,11 @@ namespace Sticky
         void AnimationTile_Loaded(object sender, RoutedEventArgs e)
         {
             StickyInfo stickyInfo = this.DataContext as StickyInfo;
+            if (timAnimationIn != null)
+            {
+                timAnimationIn.Stop();
+                timAnimationOut.Stop();
+            }
             if (stickyInfo.IsEnabledBackTile == false)
             {
                 return;

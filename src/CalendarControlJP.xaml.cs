@@ -48,7 +48,18 @@ namespace Sticky
     {
       get
       {
-        if (this.Today > new DateTime(1989, 1, 7))
+        if (this.Today > new DateTime(2019, 4, 30))
+        {
+          if (Today.Year - 2019 + 1 == 1)
+          {
+            return "令和元年";
+          }
+          else
+          {
+            return String.Format("令和{0}年", Today.Year - 2019 + 1);
+          }
+        }
+        else if (this.Today > new DateTime(1989, 1, 7))
         {
           if (Today.Year - 1989 + 1 == 1)
           {

@@ -21,7 +21,7 @@ namespace Sticky
         public Color Color
         {
             get { return _Color; }
-            set { _Color = value; NotifyPropertyChanged("Color"); NotifyPropertyChanged("ColorBrush");NotifyPropertyChanged("OriginalColor"); }
+            set { _Color = value; NotifyPropertyChanged("Color"); NotifyPropertyChanged("ColorBrush");NotifyPropertyChanged("OriginalColorBrush");NotifyPropertyChanged("Brightness"); }
         }
         private Color _OriginalColor;
         public Color OriginalColor

@@ -83,12 +83,12 @@ namespace Sticky
                     if (setting.Contains("Language"))
                     {
                         lang = setting["Language"].ToString();
-                        setting.Remove("Language");
                     }
                     if (lang == "en-US")
                     {
                         if (MessageBox.Show(Sticky.Resources.AppResources.MsgChangeLanguageJapanese, Sticky.Resources.AppResources.MsgTitleConfirmation, MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                         {
+                            setting.Remove("Language");
                             setting.Add("Language", Thread.CurrentThread.CurrentCulture.Name);
                             MessageBox.Show(Sticky.Resources.AppResources.MsgLanguageChanged, Sticky.Resources.AppResources.MsgTitleFinished, MessageBoxButton.OK);
                             mi2.IsEnabled = false;
@@ -98,6 +98,7 @@ namespace Sticky
                     {
                         if (MessageBox.Show(Sticky.Resources.AppResources.MsgChangeLanguageEnglish, Sticky.Resources.AppResources.MsgTitleConfirmation, MessageBoxButton.OKCancel) == MessageBoxResult.OK)
                         {
+                            setting.Remove("Language");
                             setting.Add("Language", "en-US");
                             MessageBox.Show(Sticky.Resources.AppResources.MsgLanguageChanged, Sticky.Resources.AppResources.MsgTitleFinished, MessageBoxButton.OK);
                             mi2.IsEnabled = false;

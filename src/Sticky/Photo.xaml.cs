@@ -32,6 +32,11 @@ namespace Sticky
         /// </summary>
         private string photoFilename;
 
+        /// <summary>
+        /// 画面遷移の種類 (Photo選択から戻った時は Back)
+        /// </summary>
+        private NavigationMode currentNavigationMode;
+
         public Photo()
         {
             // 言語を言語コードに従って上書きする。
@@ -160,6 +165,7 @@ namespace Sticky
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
+            currentNavigationMode = e.NavigationMode;
 
             if (this.NavigationContext.QueryString.ContainsKey("filename"))
             {
@@ -175,6 +181,11 @@ namespace Sticky
             btnDone.Text = global::Sticky.Resources.AppResources.AppbarPictureDone;
             btnDelete.Text = global::Sticky.Resources.AppResources.AppbarPictureDelete;
             btnPictures.Text = global::Sticky.Resources.AppResources.AppbarPictureSelect;
+
+            if (currentNavigationMode == NavigationMode.Back)
+            {
+                return;
+            }
 
             try
             {
@@ -224,6 +235,7 @@ namespace Sticky
             {
                 BitmapImage image = new BitmapImage();
                 image.SetSource(e.ChosenPhoto);
+                e.ChosenPhoto.Close();
                 this.imgPhoto.Source = image;
                 this.FitImage();
             }

@@ -289,6 +289,7 @@ namespace Sticky
             NotifyPropertyChanged("CalendarDate");
             NotifyPropertyChanged("CalendarIsMondayFirst");
             NotifyPropertyChanged("CalendarIsBoldFont");
+            NotifyPropertyChanged("CalendarIsWeekNum");
         }
         #region INotifyPropertyChanged Members
 

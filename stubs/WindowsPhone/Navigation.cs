@@ -124,6 +124,17 @@ namespace Microsoft.Phone.Controls
             Closed?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>A chooser opens over the app: its page is left.</summary>
+        internal void Leave()
+        {
+            var page = (PhoneApplicationPage)Content;
+            page.NavigatedFrom(new NavigationEventArgs(new Uri("app://external/"), NavigationMode.New));
+            page.Unload();
+        }
+
+        /// <summary>The app comes back from a chooser to the page that opened it.</summary>
+        internal void Return() => Show((PhoneApplicationPage)Content, CurrentSource, NavigationMode.Back);
+
         void DoNavigate(Uri uri)
         {
             var text = uri.OriginalString;

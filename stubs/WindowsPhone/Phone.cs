@@ -335,7 +335,10 @@ namespace Microsoft.Phone.Tasks
         public Stream ChosenPhoto { get; internal set; }
     }
 
-    /// <summary>Opens the phone's picture chooser; the user's choice (or cancel) comes through Emulator.ChoosePhoto.</summary>
+    /// <summary>
+    /// Opens the phone's picture chooser; the user's choice (or cancel) comes through Emulator.ChoosePhoto.
+    /// The chooser leaves the app's page; after Completed, the page is navigated to again (Back) and loaded.
+    /// </summary>
     public class PhotoChooserTask
     {
         public bool ShowCamera { get; set; }
@@ -344,6 +347,7 @@ namespace Microsoft.Phone.Tasks
         public void Show()
         {
             Emulator.OpenPhotoChooser = this;
+            (Application.Current.RootVisual as Microsoft.Phone.Controls.PhoneApplicationFrame)?.Leave();
             Emulator.Say("[photo chooser] open: choose a picture (photo PATH) or cancel");
         }
 
@@ -353,6 +357,7 @@ namespace Microsoft.Phone.Tasks
                 ? new PhotoResult { TaskResult = TaskResult.Cancel }
                 : new PhotoResult { TaskResult = TaskResult.OK, ChosenPhoto = new MemoryStream(File.ReadAllBytes(path)) };
             Completed?.Invoke(this, result);
+            (Application.Current.RootVisual as Microsoft.Phone.Controls.PhoneApplicationFrame)?.Return();
         }
     }
 

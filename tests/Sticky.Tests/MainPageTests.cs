@@ -127,6 +127,9 @@ namespace Sticky.Tests
             phone.Close();
             phone = Device.Restart(culture: "ja-JP");
             Assert.Equal("en-US", Thread.CurrentThread.CurrentUICulture.Name);
+            Device.Answers.Enqueue("cancel");
+            phone.Do("menu 1");
+            Assert.Equal("en-US", IsolatedStorageSettings.ApplicationSettings["Language"]);
 
             Device.Answers.Enqueue("ok");
             phone.Do("menu 1");

@@ -62,8 +62,13 @@ namespace Sticky.Tests
         [Fact]
         public void BrightnessChangesTheColourAndUndoGivesItsOwnBack()
         {
-            var phone = Device.Fresh().Do("tap spAdd", "tap btnBackColorFront", "set lbColor 11", "set sdOpacity 0.5");
+            var phone = Device.Fresh().Do("tap spAdd", "tap btnBackColorFront", "set lbColor 11");
+            var notices = new System.Collections.Generic.List<string>();
+            ((ColorInfo)Get<ListBox>(phone, "lbColor").SelectedItem).PropertyChanged += (s, e) => notices.Add(e.PropertyName);
+            phone.Do("set sdOpacity 0.5");
             Assert.Equal(Color.FromArgb(255, 128, 11, 0), Fill(phone, "rectTile"));
+            Assert.Contains("Brightness", notices);
+            Assert.Contains("OriginalColorBrush", notices);
 
             phone.Do("appbar 1");
             Assert.Equal(229 / 255.0, Get<Slider>(phone, "sdOpacity").Value, 6);
@@ -76,11 +81,14 @@ namespace Sticky.Tests
         public void PhotoIsChosenFittedMovedAndSaved()
         {
             var path = MakePicture("wide.jpg", 400, 300);
-            var phone = Device.Fresh().Do("tap spAdd", "tap btnPhotoFront", "cancel", "back");
+            var phone = Device.Fresh().Do("tap spAdd", "tap btnPhotoFront", "cancel");
+            Assert.Null(Emulator.OpenPhotoChooser);
+            phone.Do("back");
             Assert.Null(((Edit)phone.Page).stickyInfo.FrontTile.PhotoImage);
             phone.Do("tap btnPhotoFront");
             Assert.NotNull(Emulator.OpenPhotoChooser);
             phone.Do("photo " + path);
+            Assert.Null(Emulator.OpenPhotoChooser);
             var transform = (CompositeTransform)Get<Image>(phone, "imgPhoto").RenderTransform;
             Assert.Equal(346 / 300.0, transform.ScaleX, 6);
             Assert.Equal(173 - 200 * 346 / 300.0, transform.TranslateX, 6);
@@ -115,6 +123,8 @@ namespace Sticky.Tests
             phone.Do("tap btnPhotoBack");
             Assert.Null(Emulator.OpenPhotoChooser);
             Assert.Equal(173, ((System.Windows.Media.Imaging.BitmapSource)Get<Image>(phone, "imgPhoto").Source).PixelWidth);
+            phone.Do("appbar 2", "photo " + path);
+            Assert.Equal(20, ((System.Windows.Media.Imaging.BitmapSource)Get<Image>(phone, "imgPhoto").Source).PixelWidth);
 
             phone.Do("appbar 1");
             Assert.IsType<Edit>(phone.Page);
@@ -181,6 +191,8 @@ namespace Sticky.Tests
             Device.Fresh(culture: "ja-JP");
             var calendar = new CalendarControlJP { Today = new DateTime(2019, 5, 10) };
             calendar.LoadData();
+            Assert.Equal("令和元年", ((TextBlock)calendar.FindName("tbEra")).Text);
+            Assert.Equal("令和6年", new CalendarControlJP { Today = new DateTime(2024, 2, 10) }.TodayEra);
             Assert.Equal(("28", 0.3), (Day(calendar, 0).Text, Day(calendar, 0).Opacity));
             Assert.Equal(" 1", Day(calendar, 3).Text);
             Assert.All(new[] { 3, 4, 5, 6, 7, 8 }, i => Assert.NotNull(Day(calendar, i).TextDecorations));

@@ -621,25 +621,37 @@ namespace Sticky
 
                     using (var storage = IsolatedStorageFile.GetUserStoreForApplication())
                     {
-                        storage.DeleteFile(TileFolder + originalInfo.FrontTile.JpegFilename);
+                        if (storage.FileExists(TileFolder + originalInfo.FrontTile.JpegFilename))
+                        {
+                            storage.DeleteFile(TileFolder + originalInfo.FrontTile.JpegFilename);
+                        }
                         if (storage.FileExists(TileFolder + info.FrontTile.JpegFilename))
                         {
                             storage.CopyFile(TileFolder + info.FrontTile.JpegFilename, TileFolder + originalInfo.FrontTile.JpegFilename);
                         }
 
-                        storage.DeleteFile(TileFolder + originalInfo.FrontTile.PhotoFilename);
+                        if (storage.FileExists(TileFolder + originalInfo.FrontTile.PhotoFilename))
+                        {
+                            storage.DeleteFile(TileFolder + originalInfo.FrontTile.PhotoFilename);
+                        }
                         if (storage.FileExists(TileFolder + info.FrontTile.PhotoFilename))
                         {
                             storage.CopyFile(TileFolder + info.FrontTile.PhotoFilename, TileFolder + originalInfo.FrontTile.PhotoFilename);
                         }
 
-                        storage.DeleteFile(TileFolder + originalInfo.BackTile.JpegFilename);
+                        if (storage.FileExists(TileFolder + originalInfo.BackTile.JpegFilename))
+                        {
+                            storage.DeleteFile(TileFolder + originalInfo.BackTile.JpegFilename);
+                        }
                         if (storage.FileExists(TileFolder + info.BackTile.JpegFilename))
                         {
                             storage.CopyFile(TileFolder + info.BackTile.JpegFilename, TileFolder + originalInfo.BackTile.JpegFilename);
                         }
 
-                        storage.DeleteFile(TileFolder + originalInfo.BackTile.PhotoFilename);
+                        if (storage.FileExists(TileFolder + originalInfo.BackTile.PhotoFilename))
+                        {
+                            storage.DeleteFile(TileFolder + originalInfo.BackTile.PhotoFilename);
+                        }
                         if (storage.FileExists(TileFolder + info.BackTile.PhotoFilename))
                         {
                             storage.CopyFile(TileFolder + info.BackTile.PhotoFilename, TileFolder + originalInfo.BackTile.PhotoFilename);
@@ -727,8 +739,9 @@ namespace Sticky
                     {
                         ScheduledActionService.Add(reminder);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        MessageBox.Show(ex.ToString());
                     }
                 }
 
@@ -765,10 +778,22 @@ namespace Sticky
             {
                 using (var storage = IsolatedStorageFile.GetUserStoreForApplication())
                 {
-                    storage.DeleteFile(TileFolder + info.FrontTile.JpegFilename);
-                    storage.DeleteFile(TileFolder + info.FrontTile.PhotoFilename);
-                    storage.DeleteFile(TileFolder + info.BackTile.JpegFilename);
-                    storage.DeleteFile(TileFolder + info.BackTile.PhotoFilename);
+                    if (storage.FileExists(TileFolder + info.FrontTile.JpegFilename))
+                    {
+                        storage.DeleteFile(TileFolder + info.FrontTile.JpegFilename);
+                    }
+                    if (storage.FileExists(TileFolder + info.FrontTile.PhotoFilename))
+                    {
+                        storage.DeleteFile(TileFolder + info.FrontTile.PhotoFilename);
+                    }
+                    if (storage.FileExists(TileFolder + info.BackTile.JpegFilename))
+                    {
+                        storage.DeleteFile(TileFolder + info.BackTile.JpegFilename);
+                    }
+                    if (storage.FileExists(TileFolder + info.BackTile.PhotoFilename))
+                    {
+                        storage.DeleteFile(TileFolder + info.BackTile.PhotoFilename);
+                    }
                     originalInfo.Delete();
                 }
 
