@@ -272,10 +272,10 @@ namespace Sticky
                 return;
             }
 
-            var i = lbColor.SelectedItem as ColorInfo;
-            HSBColor hSB = HSBColor.FromColor(i.Color);
-            hSB.B = sdOpacity.Value;
-            i.Color = hSB.ToColor();
+            var ci = lbColor.SelectedItem as ColorInfo;
+            HSBColor hsb = HSBColor.FromColor(ci.Color);
+            hsb.B = sdOpacity.Value;
+            ci.Color = hsb.ToColor();
 
             if (this.targetTile.StartsWith("Fore"))
             {

@@ -35,7 +35,7 @@ namespace Sticky
         public Edit()
         {
             Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture;
-            base.Language = XmlLanguage.GetLanguage(Thread.CurrentThread.CurrentUICulture.Name);
+            Language = XmlLanguage.GetLanguage(Thread.CurrentThread.CurrentUICulture.Name);
             if (Thread.CurrentThread.CurrentUICulture.Name.ToLower() == "ja-jp")
             {
                 isJapanese = true;
@@ -210,10 +210,10 @@ namespace Sticky
                 return;
             }
 
-            var btnPlus = base.ApplicationBar.Buttons[0] as ApplicationBarIconButton;
-            var btnPin = base.ApplicationBar.Buttons[1] as ApplicationBarIconButton;
-            var btnUnpin = base.ApplicationBar.Buttons[2] as ApplicationBarIconButton;
-            var btnDelete = base.ApplicationBar.Buttons[3] as ApplicationBarIconButton;
+            var btnPlus = ApplicationBar.Buttons[0] as ApplicationBarIconButton;
+            var btnPin = ApplicationBar.Buttons[1] as ApplicationBarIconButton;
+            var btnUnpin = ApplicationBar.Buttons[2] as ApplicationBarIconButton;
+            var btnDelete = ApplicationBar.Buttons[3] as ApplicationBarIconButton;
 
             btnPlus.Text = Sticky.Resources.AppResources.AppbarPin;
             btnPin.Text = Sticky.Resources.AppResources.AppbarPincopy;
@@ -241,13 +241,13 @@ namespace Sticky
             }
 
 
-            var key = string.Format("{0}", Guid.NewGuid().ToString());
+            var key = Guid.NewGuid().ToString();
 
             if (targetKey == "")
             {
-                base.ApplicationBar.Buttons.Remove(btnDelete);
-                base.ApplicationBar.Buttons.Remove(btnUnpin);
-                base.ApplicationBar.Buttons.Remove(btnPin);
+                ApplicationBar.Buttons.Remove(btnDelete);
+                ApplicationBar.Buttons.Remove(btnUnpin);
+                ApplicationBar.Buttons.Remove(btnPin);
 
                 stickyInfo = new StickyInfo
                 {
@@ -294,7 +294,7 @@ namespace Sticky
                 }
                 else
                 {
-                    base.ApplicationBar.Buttons.Remove(btnUnpin);
+                    ApplicationBar.Buttons.Remove(btnUnpin);
                 }
 
                 stickyInfo = new StickyInfo
@@ -341,9 +341,8 @@ namespace Sticky
                     AlarmInterval = originalInfo.AlarmInterval
                 };
 
-                var baseDate = stickyInfo.AlarmDate.Value;
                 var target = new DateTime(
-                      baseDate.Year, stickyInfo.AlarmDate.Value.Month, stickyInfo.AlarmDate.Value.Day, stickyInfo.AlarmTime.Value.Hour, stickyInfo.AlarmTime.Value.Minute, stickyInfo.AlarmTime.Value.Second);
+                      stickyInfo.AlarmDate.Value.Year, stickyInfo.AlarmDate.Value.Month, stickyInfo.AlarmDate.Value.Day, stickyInfo.AlarmTime.Value.Hour, stickyInfo.AlarmTime.Value.Minute, stickyInfo.AlarmTime.Value.Second);
 
                 if (target.CompareTo(DateTime.Now) < 0)
                 {
@@ -540,14 +539,14 @@ namespace Sticky
 
         private void txtText_GotFocus(object sender, RoutedEventArgs e)
         {
-            base.ApplicationBar.IsVisible = false;
+            ApplicationBar.IsVisible = false;
             lpEdit.IsLocked = true;
         }
 
 
         private void txtText_LostFocus(object sender, RoutedEventArgs e)
         {
-            base.ApplicationBar.IsVisible = true;
+            ApplicationBar.IsVisible = true;
             lpEdit.IsLocked = false;
         }
 
@@ -613,11 +612,11 @@ namespace Sticky
                 }
 
                 var newTile = new StandardTileData {Title = ""};
-                bool unpinFlag = true;
+                bool isPinned = true;
 
                 if (isUpdate)
                 {
-                    unpinFlag = originalInfo.Status == StickyInfo.Statuses.Pin;
+                    isPinned = originalInfo.Status == StickyInfo.Statuses.Pin;
 
                     using (var storage = IsolatedStorageFile.GetUserStoreForApplication())
                     {
@@ -719,9 +718,8 @@ namespace Sticky
 
                 if (info.IsEnabledAlarm)
                 {
-                    var baseDate = info.AlarmDate.Value;
                     var target = new DateTime(
-                        baseDate.Year, info.AlarmDate.Value.Month, info.AlarmDate.Value.Day, info.AlarmTime.Value.Hour, info.AlarmTime.Value.Minute, info.AlarmTime.Value.Second);
+                        info.AlarmDate.Value.Year, info.AlarmDate.Value.Month, info.AlarmDate.Value.Day, info.AlarmTime.Value.Hour, info.AlarmTime.Value.Minute, info.AlarmTime.Value.Second);
 
                     if (ScheduledActionService.Find(info.Key) != null)
                     {
@@ -745,7 +743,7 @@ namespace Sticky
                     }
                 }
 
-                if (isUpdate && unpinFlag != false)
+                if (isUpdate && isPinned)
                 {
                     ShellTile.ActiveTiles.ToList().Where(x => x.NavigationUri.OriginalString != "/").Where(x => x.NavigationUri.OriginalString.Split('=')[1] == info.Key).ToList().ForEach(x => x.Update(newTile));
 
@@ -1091,63 +1089,63 @@ namespace Sticky
 
         private void SetCaptionColors()
         {
-            var whiteBrush = Resources["PhoneForegroundBrush"] as System.Windows.Media.Brush;
-            var blackBrush = Resources["PhoneBackgroundBrush"] as System.Windows.Media.Brush;
-            var disableBrush = new SolidColorBrush(Color.FromArgb(255, 99, 101, 99));
-            var enableBrush = new SolidColorBrush(Color.FromArgb(255, 181, 178, 181));
+            var foregroundBrush = Resources["PhoneForegroundBrush"] as System.Windows.Media.Brush;
+            var backgroundBrush = Resources["PhoneBackgroundBrush"] as System.Windows.Media.Brush;
+            var darkThemeDisabledBrush = new SolidColorBrush(Color.FromArgb(255, 99, 101, 99));
+            var lightThemeDisabledBrush = new SolidColorBrush(Color.FromArgb(255, 181, 178, 181));
 
             if ((Resources["PhoneDarkThemeVisibility"] as Visibility?) == Visibility.Visible)
             {
                 if (stickyInfo.FrontTile.Foreground.R > 128 && stickyInfo.FrontTile.Foreground.G > 128 && stickyInfo.FrontTile.Foreground.B > 128)
                 {
-                    tbForeColorFront.Foreground = blackBrush;
+                    tbForeColorFront.Foreground = backgroundBrush;
                 }
                 else
                 {
-                    tbForeColorFront.Foreground = whiteBrush;
+                    tbForeColorFront.Foreground = foregroundBrush;
                 }
 
                 if (btnBackColorFront.IsEnabled)
                 {
                     if (stickyInfo.FrontTile.Background.R > 128 && stickyInfo.FrontTile.Background.G > 128 && stickyInfo.FrontTile.Background.B > 128)
                     {
-                        tbBackColorFront.Foreground = blackBrush;
+                        tbBackColorFront.Foreground = backgroundBrush;
                     }
                     else
                     {
-                        tbBackColorFront.Foreground = whiteBrush;
+                        tbBackColorFront.Foreground = foregroundBrush;
                     }
                 }
                 else
                 {
-                    tbBackColorFront.Foreground = disableBrush;
+                    tbBackColorFront.Foreground = darkThemeDisabledBrush;
                 }
             }
             else
             {
                 if (stickyInfo.FrontTile.Foreground.R < 128 && stickyInfo.FrontTile.Foreground.G < 128 && stickyInfo.FrontTile.Foreground.B < 128)
                 {
-                    tbForeColorFront.Foreground = blackBrush;
+                    tbForeColorFront.Foreground = backgroundBrush;
                 }
                 else
                 {
-                    tbForeColorFront.Foreground = whiteBrush;
+                    tbForeColorFront.Foreground = foregroundBrush;
                 }
 
                 if (btnBackColorFront.IsEnabled)
                 {
                     if (stickyInfo.FrontTile.Background.R < 128 && stickyInfo.FrontTile.Background.G < 128 && stickyInfo.FrontTile.Background.B < 128)
                     {
-                        tbBackColorFront.Foreground = blackBrush;
+                        tbBackColorFront.Foreground = backgroundBrush;
                     }
                     else
                     {
-                        tbBackColorFront.Foreground = whiteBrush;
+                        tbBackColorFront.Foreground = foregroundBrush;
                     }
                 }
                 else
                 {
-                    tbBackColorFront.Foreground = enableBrush;
+                    tbBackColorFront.Foreground = lightThemeDisabledBrush;
                 }
             }
 
@@ -1157,84 +1155,84 @@ namespace Sticky
                 {
                     if (stickyInfo.BackTile.Foreground.R > 128 && stickyInfo.BackTile.Foreground.G > 128 && stickyInfo.BackTile.Foreground.B > 128)
                     {
-                        tbForeColorBack.Foreground = blackBrush;
+                        tbForeColorBack.Foreground = backgroundBrush;
                     }
                     else
                     {
-                        tbForeColorBack.Foreground = whiteBrush;
+                        tbForeColorBack.Foreground = foregroundBrush;
                     }
 
                     if (btnBackColorBack.IsEnabled)
                     {
                         if (stickyInfo.BackTile.Background.R > 128 && stickyInfo.BackTile.Background.G > 128 && stickyInfo.BackTile.Background.B > 128)
                         {
-                            tbBackColorBack.Foreground = blackBrush;
+                            tbBackColorBack.Foreground = backgroundBrush;
                         }
                         else
                         {
-                            tbBackColorBack.Foreground = whiteBrush;
+                            tbBackColorBack.Foreground = foregroundBrush;
                         }
                     }
                     else
                     {
-                        tbBackColorBack.Foreground = disableBrush;
+                        tbBackColorBack.Foreground = darkThemeDisabledBrush;
                     }
                 }
                 else
                 {
                     if (stickyInfo.BackTile.Foreground.R < 128 && stickyInfo.BackTile.Foreground.G < 128 && stickyInfo.BackTile.Foreground.B < 128)
                     {
-                        tbForeColorBack.Foreground = blackBrush;
+                        tbForeColorBack.Foreground = backgroundBrush;
                     }
                     else
                     {
-                        tbForeColorBack.Foreground = whiteBrush;
+                        tbForeColorBack.Foreground = foregroundBrush;
                     }
 
                     if (btnBackColorBack.IsEnabled)
                     {
                         if (stickyInfo.BackTile.Background.R < 128 && stickyInfo.BackTile.Background.G < 128 && stickyInfo.BackTile.Background.B < 128)
                         {
-                            tbBackColorBack.Foreground = blackBrush;
+                            tbBackColorBack.Foreground = backgroundBrush;
                         }
                         else
                         {
-                            tbBackColorBack.Foreground = whiteBrush;
+                            tbBackColorBack.Foreground = foregroundBrush;
                         }
                     }
                     else
                     {
-                        tbBackColorBack.Foreground = enableBrush;
+                        tbBackColorBack.Foreground = lightThemeDisabledBrush;
                     }
                 }
 
-                tbPhotoBack.Foreground = whiteBrush;
-                tbCalendarBack.Foreground = whiteBrush;
-                tbAlignmentBack.Foreground = whiteBrush;
-                tbSizeBack.Foreground = whiteBrush;
-                tbTextBack.Foreground = whiteBrush;
+                tbPhotoBack.Foreground = foregroundBrush;
+                tbCalendarBack.Foreground = foregroundBrush;
+                tbAlignmentBack.Foreground = foregroundBrush;
+                tbSizeBack.Foreground = foregroundBrush;
+                tbTextBack.Foreground = foregroundBrush;
             }
             else
             {
                 if ((Resources["PhoneDarkThemeVisibility"] as Visibility?) == Visibility.Visible)
                 {
-                    tbForeColorBack.Foreground = disableBrush;
-                    tbBackColorBack.Foreground = disableBrush;
-                    tbPhotoBack.Foreground = disableBrush;
-                    tbCalendarBack.Foreground = disableBrush;
-                    tbAlignmentBack.Foreground = disableBrush;
-                    tbSizeBack.Foreground = disableBrush;
-                    tbTextBack.Foreground = disableBrush;
+                    tbForeColorBack.Foreground = darkThemeDisabledBrush;
+                    tbBackColorBack.Foreground = darkThemeDisabledBrush;
+                    tbPhotoBack.Foreground = darkThemeDisabledBrush;
+                    tbCalendarBack.Foreground = darkThemeDisabledBrush;
+                    tbAlignmentBack.Foreground = darkThemeDisabledBrush;
+                    tbSizeBack.Foreground = darkThemeDisabledBrush;
+                    tbTextBack.Foreground = darkThemeDisabledBrush;
                 }
                 else
                 {
-                    tbForeColorBack.Foreground = enableBrush;
-                    tbBackColorBack.Foreground = enableBrush;
-                    tbPhotoBack.Foreground = enableBrush;
-                    tbCalendarBack.Foreground = enableBrush;
-                    tbAlignmentBack.Foreground = enableBrush;
-                    tbSizeBack.Foreground = enableBrush;
-                    tbTextBack.Foreground = enableBrush;
+                    tbForeColorBack.Foreground = lightThemeDisabledBrush;
+                    tbBackColorBack.Foreground = lightThemeDisabledBrush;
+                    tbPhotoBack.Foreground = lightThemeDisabledBrush;
+                    tbCalendarBack.Foreground = lightThemeDisabledBrush;
+                    tbAlignmentBack.Foreground = lightThemeDisabledBrush;
+                    tbSizeBack.Foreground = lightThemeDisabledBrush;
+                    tbTextBack.Foreground = lightThemeDisabledBrush;
                 }
             }
         }

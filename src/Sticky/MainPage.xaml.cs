@@ -75,9 +75,9 @@ namespace Sticky
             var langs = new string[]{ "ja-JP","zh-TW","zh-CN","de-DE","fr-FR","it-IT" };
             if (langs.Contains(Thread.CurrentThread.CurrentCulture.Name) || setting.Contains("Language"))
             {
-                var mi2 = new ApplicationBarMenuItem(Sticky.Resources.AppResources.AppbarChangeLanguageText);
-                ApplicationBar.MenuItems.Add(mi2);
-                mi2.Click += (s, args) =>
+                var miChangeLanguage = new ApplicationBarMenuItem(Sticky.Resources.AppResources.AppbarChangeLanguageText);
+                ApplicationBar.MenuItems.Add(miChangeLanguage);
+                miChangeLanguage.Click += (s, args) =>
                 {
                     var lang = Thread.CurrentThread.CurrentUICulture.Name;
                     if (setting.Contains("Language"))
@@ -91,7 +91,7 @@ namespace Sticky
                             setting.Remove("Language");
                             setting.Add("Language", Thread.CurrentThread.CurrentCulture.Name);
                             MessageBox.Show(Sticky.Resources.AppResources.MsgLanguageChanged, Sticky.Resources.AppResources.MsgTitleFinished, MessageBoxButton.OK);
-                            mi2.IsEnabled = false;
+                            miChangeLanguage.IsEnabled = false;
                         }
                     }
                     else
@@ -101,7 +101,7 @@ namespace Sticky
                             setting.Remove("Language");
                             setting.Add("Language", "en-US");
                             MessageBox.Show(Sticky.Resources.AppResources.MsgLanguageChanged, Sticky.Resources.AppResources.MsgTitleFinished, MessageBoxButton.OK);
-                            mi2.IsEnabled = false;
+                            miChangeLanguage.IsEnabled = false;
                         }
                     }
                 };

@@ -78,19 +78,19 @@ namespace Sticky
         {
             try
             {
-                double width;
-                double height;
+                double oldWidth;
+                double oldHeight;
 
-                double width1;
-                double height1;
-                double width2;
-                double height2;
+                double newWidth;
+                double newHeight;
+                double canvasWidth;
+                double canvasHeight;
 
                 if (e.DeltaManipulation.Scale.X > 0 && e.DeltaManipulation.Scale.Y > 0)
                 {
 
-                    width = imgPhoto.ActualWidth * transform.ScaleX;
-                    height = imgPhoto.ActualHeight * transform.ScaleX;
+                    oldWidth = imgPhoto.ActualWidth * transform.ScaleX;
+                    oldHeight = imgPhoto.ActualHeight * transform.ScaleX;
 
                     if (e.DeltaManipulation.Scale.X < e.DeltaManipulation.Scale.Y)
                     {
@@ -105,29 +105,29 @@ namespace Sticky
 
                     if (imgPhoto.ActualWidth * transform.ScaleX < 64) // Image width
                     {
-                        transform.ScaleX = (transform.ScaleY = 64 / imgPhoto.ActualWidth);
+                        transform.ScaleX = transform.ScaleY = 64 / imgPhoto.ActualWidth;
                         return;
                     }
                     else if (imgPhoto.ActualHeight * transform.ScaleX < 64) // Image height
                     {
-                        transform.ScaleX = (transform.ScaleY = 64 / imgPhoto.ActualHeight);
+                        transform.ScaleX = transform.ScaleY = 64 / imgPhoto.ActualHeight;
                         return;
                     }
                     else if (imgPhoto.ActualWidth * transform.ScaleX > 4080) // Image width
                     {
-                        transform.ScaleX = (transform.ScaleY = 4080 / imgPhoto.ActualWidth);
+                        transform.ScaleX = transform.ScaleY = 4080 / imgPhoto.ActualWidth;
                         return;
                     }
                     else if (imgPhoto.ActualHeight * transform.ScaleX > 4080) // Image height
                     {
-                        transform.ScaleX = (transform.ScaleY = 4080 / imgPhoto.ActualHeight);
+                        transform.ScaleX = transform.ScaleY = 4080 / imgPhoto.ActualHeight;
                         return;
                     }
 
-                    width1 = imgPhoto.ActualWidth * transform.ScaleX;
-                    height1 = imgPhoto.ActualHeight * transform.ScaleX;
-                    transform.TranslateX += (width - width1) / 2;
-                    transform.TranslateY += (height - height1) / 2;
+                    newWidth = imgPhoto.ActualWidth * transform.ScaleX;
+                    newHeight = imgPhoto.ActualHeight * transform.ScaleX;
+                    transform.TranslateX += (oldWidth - newWidth) / 2;
+                    transform.TranslateY += (oldHeight - newHeight) / 2;
                 }
                 else
                 {
@@ -135,8 +135,8 @@ namespace Sticky
                     transform.TranslateY += e.DeltaManipulation.Translation.Y * transform.ScaleY;
                 }
 
-                width2 = cvPhoto.ActualWidth;
-                height2 = cvPhoto.ActualHeight;
+                canvasWidth = cvPhoto.ActualWidth;
+                canvasHeight = cvPhoto.ActualHeight;
                 double imageWidth = imgPhoto.ActualWidth * transform.ScaleX; // Image width
                 double imageHeight = imgPhoto.ActualHeight * transform.ScaleY; // Image height
 
@@ -144,17 +144,17 @@ namespace Sticky
                 {
                     transform.TranslateX = -10 - imageWidth;
                 }
-                if (transform.TranslateX > width2 + 10d)
+                if (transform.TranslateX > canvasWidth + 10d)
                 {
-                    transform.TranslateX = width2 + 10d;
+                    transform.TranslateX = canvasWidth + 10d;
                 }
                 if ((transform.TranslateY + imageHeight) < -10d)
                 {
                     transform.TranslateY = -10 - imageHeight;
                 }
-                if (transform.TranslateY > height2 + 10d)
+                if (transform.TranslateY > canvasHeight + 10d)
                 {
-                    transform.TranslateY = height2 + 10d;
+                    transform.TranslateY = canvasHeight + 10d;
                 }
             }
             catch
